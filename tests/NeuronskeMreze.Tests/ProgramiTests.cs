@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace NeuronskeMreze.Tests
+{
+    /// <summary>
+    /// Each program is started through its own Main, as its own process (the simulation clock is
+    /// static), in a scratch working directory holding the input file the test writes.
+    /// </summary>
+    public class ProgramiTests
+    {
+        static double Sigmoid(double z)
+        {
+            return 1 / (1 + Math.Exp(-z));
+        }
+
+        static string Pokreni(string program, string dir, string komande, params string[] args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+            {
+                WorkingDirectory = dir,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            psi.Environment["DOTNET_SYSTEM_GLOBALIZATION_INVARIANT"] = "1";
+            psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, program + ".dll"));
+            foreach (string a in args)
+                psi.ArgumentList.Add(a);
+
+            using Process p = Process.Start(psi);
+            p.StandardInput.Write(komande);
+            p.StandardInput.Close();
+            string izlaz = p.StandardOutput.ReadToEnd();
+            Assert.True(p.WaitForExit(120000));
+            Assert.Equal(0, p.ExitCode);
+            return izlaz;
+        }
+
+        /// <summary>
+        /// What each "print" showed for the component, in order.
+        /// </summary>
+        static List<string> Stanja(string izlaz, string ime)
+        {
+            return izlaz.Split('\n').Select(l => l.TrimEnd('\r'))
+                .Where(l => l.StartsWith(ime + ": ")).Select(l => l.Substring(ime.Length + 2)).ToList();
+        }
+
+        static string NoviDir(string ulaz, string sadrzaj)
+        {
+            string dir = Directory.CreateTempSubdirectory("neuronske-mreze-").FullName;
+            File.WriteAllText(Path.Combine(dir, ulaz), sadrzaj);
+            return dir;
+        }
+
+        [Fact]
+        public void ElteTra_PisaIzlazIPamtiStimulansIznadPraga()
+        {
+            string dir = NoviDir("Ulaz.csv", "1;0.5;0.7\n3;0.05;2\n");
+
+            string izlaz = Pokreni("ElteTra", dir, "run\nprint\nexit\n");
+
+            string[] linije = File.ReadAllLines(Path.Combine(dir, "Izlaz.csv"));
+            Assert.Equal("Vreme [s];Intenzitet izlaznog signala", linije[0]);
+            Assert.Contains(linije.Skip(1), l =>
+            {
+                double v = double.Parse(l.Split(';')[1], CultureInfo.InvariantCulture);
+                return v > 0.5 && v <= 1;
+            });
+            // 0.05 is at or below the threshold 0.1, so the neuron keeps 0.5 and sigmoid(0.5).
+            string[] stanje = Stanja(izlaz, "prvi_sloj_neuron_1").Single().Split(',');
+            Assert.Equal("Neuron,PRVI_SLOJ,0.5", string.Join(",", stanje.Take(3)));
+            Assert.Equal(Sigmoid(0.5), double.Parse(stanje[3], CultureInfo.InvariantCulture), 12);
+            Assert.StartsWith("Neuron,TRECI_SLOJ,", Stanja(izlaz, "treci_sloj_neuron").Single());
+        }
+    }
+}
