@@ -1,5 +1,6 @@
 using DEVSsharp;
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace ConsoleApplication1
@@ -11,6 +12,7 @@ namespace ConsoleApplication1
     {
         public string fajl;
         private StreamReader reader;
+        public List<PortValue> msg_buf;
         
         public OutputPort output_n1;
         public OutputPort output_n2;
@@ -33,8 +35,17 @@ namespace ConsoleApplication1
         }
         public override void delta_y(ref PortValue y)
         {
-            y.Set(output_n1, n1);
-            y.Set(output_n2, n2);
+            // n1 goes out now, n2 on the next step with zero delay.
+            if (msg_buf.Count > 0)
+            {
+                y = msg_buf[0];
+                msg_buf.RemoveAt(0);
+            }
+            else
+            {
+                y.Set(output_n1, n1);
+                msg_buf.Add(new PortValue(output_n2, n2));
+            }
             
         }
         public override void init()
@@ -43,13 +54,16 @@ namespace ConsoleApplication1
             {
                 reader = new StreamReader(fajl);
             }
+            msg_buf = new List<PortValue>();
         }
         /// <summary>
-        /// Reads a line on each call, so calling tau advances the file; end of file makes the
-        /// reader passive.
+        /// With n2 still queued it returns 0; otherwise it reads a line on each call, so calling tau
+        /// advances the file; end of file makes the reader passive.
         /// </summary>
         public override double tau()
         {
+            if (msg_buf.Count > 0)
+                return 0;
 
             string data = reader.ReadLine();
             if (data == null)

@@ -78,5 +78,18 @@ namespace NeuronskeMreze.Tests
             Assert.Equal(Sigmoid(0.5), double.Parse(stanje[3], CultureInfo.InvariantCulture), 12);
             Assert.StartsWith("Neuron,TRECI_SLOJ,", Stanja(izlaz, "treci_sloj_neuron").Single());
         }
+
+        [Fact]
+        public void ConsoleApplication1_ObeKoloneStizuDoUlaznihNeurona()
+        {
+            // Values at or below the input threshold 2 are dropped: 2 for neuron0, 0.5 and 1 for neuron1.
+            string dir = NoviDir("Ulaz.csv", "1;3;0.5\n4;2.5;1\n6;2;2.5\n");
+
+            string izlaz = Pokreni("ConsoleApplication1", dir, "run\nprint\nexit\n");
+
+            Assert.Equal("Izlaz treceg nerouna", File.ReadLines(Path.Combine(dir, "izlaz.csv")).First());
+            Assert.Equal(Sigmoid(3 + 2.5), double.Parse(Stanja(izlaz, "neuron0").Single().Substring("signal:".Length), CultureInfo.InvariantCulture), 12);
+            Assert.Equal(Sigmoid(2.5), double.Parse(Stanja(izlaz, "neuron1").Single().Substring("signal:".Length), CultureInfo.InvariantCulture), 12);
+        }
     }
 }
