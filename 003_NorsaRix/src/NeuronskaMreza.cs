@@ -25,13 +25,13 @@ namespace NorsaRix
                 Povezi(an, n, "autonomna veza -- "+n.Name, 1);
             }
 
-            InputReader inp = new InputReader("input_reader", TimeUnit.mSec, @"C:\Users\student\Desktop\Test1.csv");
+            InputReader inp = new InputReader("input_reader", TimeUnit.mSec, @"Test1.csv");
             AddModel(inp);
             // Each reader column drives one neuron of the first layer.
             AddCP(inp.outp1, slojevi[0][0].inp);
             AddCP(inp.outp2, slojevi[0][1].inp);
 
-            OutputWriter ow = new OutputWriter("output_writer", TimeUnit.mSec, @"C:\Users\student\Desktop\TestOut.csv");
+            OutputWriter ow = new OutputWriter("output_writer", TimeUnit.mSec, @"TestOut.csv");
             // The writer is connected but never added with AddModel.
             AddCP(slojevi[2][0].outp, ow.inp);
         }

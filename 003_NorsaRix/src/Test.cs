@@ -30,9 +30,12 @@ namespace NorsaRix
             AddCP(n2.outp, v2.inp);
             AddCP(v2.outp, n3.inp);
 
-            InputReader ir = new InputReader("input_reader", TimeUnit.mSec, @"C:\Users\student\Desktop\Test1.csv");
+            InputReader ir = new InputReader("input_reader", TimeUnit.mSec, @"Test1.csv");
             AddModel(ir);
             AddCP(ir.outp1, n1.inp);
+
+            input_console = AddIP("input_console");
+            AddCP(input_console, n1.inp);
         }
     }
 }

@@ -91,5 +91,25 @@ namespace NeuronskeMreze.Tests
             Assert.Equal(Sigmoid(3 + 2.5), double.Parse(Stanja(izlaz, "neuron0").Single().Substring("signal:".Length), CultureInfo.InvariantCulture), 12);
             Assert.Equal(Sigmoid(2.5), double.Parse(Stanja(izlaz, "neuron1").Single().Substring("signal:".Length), CultureInfo.InvariantCulture), 12);
         }
+
+        const string Test1 = "time,value1,value2\n0,0.5,1\n100,2,-1\n250,-0.5,0.3\n";
+
+        [Fact]
+        public void NorsaRix_LanacPrenosiVrednostiIUbacenuVrednost()
+        {
+            string dir = NoviDir("Test1.csv", Test1);
+
+            string izlaz = Pokreni("NorsaRix", dir, "run\nprint\ninject\n2\nrun\nprint\nexit\n");
+
+            List<string> n1 = Stanja(izlaz, "n1");
+            List<string> n3 = Stanja(izlaz, "n3");
+            // Each row replaces the previous one in n1's sum; the link to n2 has weight -1.
+            Assert.StartsWith("-0.5; out: ", n1[0]);
+            Assert.Equal(Sigmoid(-Sigmoid(-0.5)), double.Parse(n3[0].Split(';')[0], CultureInfo.InvariantCulture), 12);
+            // The injected value comes as (0, 2), so it is added beside -0.5.
+            Assert.StartsWith("1.5; out: ", n1[1]);
+            Assert.Equal(Sigmoid(-Sigmoid(1.5)), double.Parse(n3[1].Split(';')[0], CultureInfo.InvariantCulture), 12);
+            Assert.False(File.Exists(Path.Combine(dir, "TestOut.csv")));
+        }
     }
 }
