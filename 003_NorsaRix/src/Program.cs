@@ -7,7 +7,8 @@ namespace NorsaRix
     {
         static void Main(string[] args)
         {
-            Test t = new Test("test");
+            // "dotnet run -- mreza" runs the 2-10-1 network instead of the Test chain.
+            Coupled t = args.Length > 0 && args[0] == "mreza" ? new NeuronskaMreza("mreza") : new Test("test");
             SRTEngine te = new SRTEngine(t, 1000000, new Callback(callb));
             te.RunConsoleMenu();
         }
@@ -18,7 +19,7 @@ namespace NorsaRix
         /// </summary>
         private static PortValue callb(Devs model)
         {
-            Test m = (Test)model;
+            Test m = model as Test;
             if (m != null)
             {
                 string s = Console.ReadLine();

@@ -111,5 +111,18 @@ namespace NeuronskeMreze.Tests
             Assert.Equal(Sigmoid(-Sigmoid(1.5)), double.Parse(n3[1].Split(';')[0], CultureInfo.InvariantCulture), 12);
             Assert.False(File.Exists(Path.Combine(dir, "TestOut.csv")));
         }
+
+        [Fact]
+        public void NorsaRix_MrezaPisaIzlazTrecegSloja()
+        {
+            string dir = NoviDir("Test1.csv", Test1);
+
+            Pokreni("NorsaRix", dir, "run\nexit\n", "mreza");
+
+            string[] linije = File.ReadAllLines(Path.Combine(dir, "TestOut.csv"));
+            Assert.Equal("Neuron output", linije[0]);
+            double ocekivano = Sigmoid(10 * Sigmoid(1 + Sigmoid(-0.5) + Sigmoid(0.3)));
+            Assert.Equal(ocekivano, double.Parse(linije[^1], CultureInfo.InvariantCulture), 12);
+        }
     }
 }
