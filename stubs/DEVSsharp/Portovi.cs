@@ -12,14 +12,15 @@ namespace DEVSsharp
         mSec
     }
 
+    /// <summary>
+    /// A port is known by reference; its name only labels it where it is made.
+    /// </summary>
     public abstract class Port
     {
-        public string Name { get; }
         internal Devs Owner { get; }
 
         protected Port(string name, Devs owner)
         {
-            Name = name;
             Owner = owner;
         }
     }
