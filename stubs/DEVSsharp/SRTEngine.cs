@@ -35,9 +35,9 @@ namespace DEVSsharp
         {
             Console.WriteLine("Commands: run, inject, print, exit");
             string komanda;
-            while ((komanda = Console.ReadLine()) != null && komanda.Trim() != "exit")
+            while ((komanda = Console.ReadLine()?.Trim()) != null && komanda != "exit")
             {
-                switch (komanda.Trim())
+                switch (komanda)
                 {
                     case "run":
                         Run();
@@ -89,10 +89,10 @@ namespace DEVSsharp
 
             foreach (InputPort cilj in ciljevi)
             {
-                int k = model.komponente.IndexOf(cilj.Owner as Atomic);
+                Atomic primalac = cilj.Owner as Atomic;
+                int k = model.komponente.IndexOf(primalac);
                 if (k < 0)
                     continue;
-                Atomic primalac = model.komponente[k];
                 if (primalac.delta_x(new PortValue(cilj, y.value)))
                     sledeci[k] = Devs.TimeCurrent + primalac.tau();
             }
