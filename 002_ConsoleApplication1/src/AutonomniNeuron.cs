@@ -15,7 +15,7 @@ namespace ConsoleApplication1
         public AutonomniNeuron(string name, TimeUnit tu, double za) : base(name, tu)
         {
             this.za = za;
-            output_aneuron_veza = new OutputPort("output_aneuron_veza");
+            output_aneuron_veza = AddOP("output_aneuron_veza");
             init();
         }
 

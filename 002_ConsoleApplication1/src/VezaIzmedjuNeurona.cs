@@ -36,9 +36,9 @@ namespace ConsoleApplication1
             if (x.port==input_neuron_veza)
             {
                 ulaz = (double)x.value;
-                // The weight itself depends on the input, so output is ulaz squared times a value
-                // in [0, 1), e.g. 0.5 gives at most 0.25.
-                w = ulaz * r.NextDouble();
+                // The weight is a random value in [0, 1), so 0.5 gives at most 0.5 and a negative
+                // input keeps its sign.
+                w = r.NextDouble();
                 izlaz = ulaz * w;
                 msg_buf.Add(new PortValue(output_veza_neuron, izlaz));
                 return true;

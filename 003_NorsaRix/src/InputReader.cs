@@ -38,8 +38,8 @@ namespace NorsaRix
         public override void delta_y(ref PortValue y)
         {
             string str;
-            // With two or more buffered values one is sent per zero-delay step; the last one stays
-            // until the next row is read or the file ends.
+            // With two or more buffered values one is sent per zero-delay step; the last one goes
+            // out on the step that reads the next row or finds the end of the file.
             if (buff.Count > 0 && buff.Count != 1)
             {
                 PortValue pv = buff[0];
@@ -49,6 +49,11 @@ namespace NorsaRix
             else if ((str = st.ReadLine()) != null)
             {
                 Debug.WriteLine(str);
+                if (buff.Count == 1)
+                {
+                    y = buff[0];
+                    buff.RemoveAt(0);
+                }
                 line = str.Split(",");
                 // The pair carries the value last sent on this port, which the neuron removes from
                 // its sum before adding the new one.

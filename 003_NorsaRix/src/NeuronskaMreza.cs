@@ -32,7 +32,7 @@ namespace NorsaRix
             AddCP(inp.outp2, slojevi[0][1].inp);
 
             OutputWriter ow = new OutputWriter("output_writer", TimeUnit.mSec, @"TestOut.csv");
-            // The writer is connected but never added with AddModel.
+            AddModel(ow);
             AddCP(slojevi[2][0].outp, ow.inp);
         }
 

@@ -34,10 +34,6 @@ namespace DEVSsharp
 
     public class OutputPort : Port
     {
-        public OutputPort(string name) : base(name, null)
-        {
-        }
-
         internal OutputPort(string name, Devs owner) : base(name, owner)
         {
         }

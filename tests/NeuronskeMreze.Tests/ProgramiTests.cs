@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using DEVSsharp;
 using Xunit;
 
 namespace NeuronskeMreze.Tests
@@ -92,6 +93,20 @@ namespace NeuronskeMreze.Tests
             Assert.Equal(Sigmoid(2.5), double.Parse(Stanja(izlaz, "neuron1").Single().Substring("signal:".Length), CultureInfo.InvariantCulture), 12);
         }
 
+        [Fact]
+        public void ConsoleApplication1_VezaMnoziUlazSlucajnomTezinom()
+        {
+            Atomic veza = (Atomic)Activator.CreateInstance(Type.GetType("ConsoleApplication1.VezaIzmedjuNeurona, ConsoleApplication1"), "veza", TimeUnit.S);
+            InputPort ulaz = (InputPort)veza.GetType().GetField("input_neuron_veza").GetValue(veza);
+
+            Assert.True(veza.delta_x(new PortValue(ulaz, -1.0)));
+            PortValue y = default(PortValue);
+            veza.delta_y(ref y);
+
+            // A weight in [0, 1) keeps the sign of the input.
+            Assert.InRange((double)y.value, -1.0, 0.0);
+        }
+
         const string Test1 = "time,value1,value2\n0,0.5,1\n100,2,-1\n250,-0.5,0.3\n";
 
         [Fact]
@@ -123,6 +138,12 @@ namespace NeuronskeMreze.Tests
             Assert.Equal("Neuron output", linije[0]);
             double ocekivano = Sigmoid(10 * Sigmoid(1 + Sigmoid(-0.5) + Sigmoid(0.3)));
             Assert.Equal(ocekivano, double.Parse(linije[^1], CultureInfo.InvariantCulture), 12);
+
+            // Both values of a row go out at its time, even when the next row lies past the ending
+            // time of 1000000 ms.
+            dir = NoviDir("Test1.csv", "time,value1,value2\n0,0.5,1\n2000000,2,-1\n");
+            string izlaz = Pokreni("NorsaRix", dir, "run\nprint\nexit\n", "mreza");
+            Assert.StartsWith("1; out: ", Stanja(izlaz, "sloj1-neuron-1").Single());
         }
     }
 }
