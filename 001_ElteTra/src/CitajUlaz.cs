@@ -55,10 +55,11 @@ namespace ElteTra
 
         public override void init()
         {
-            if (reader == null)
+            if (reader != null)
             {
-                reader = new StreamReader(file_name);
+                reader.Close();
             }
+            reader = new StreamReader(file_name);
 
             msg_buffer = new List<PortValue>();
         }
@@ -78,7 +79,10 @@ namespace ElteTra
 
             // At end of file the model becomes passive forever.
             if (line_read == null)
+            {
+                reader.Close();
                 return result;
+            }
 
             string[] data = line_read.Split(';');
 

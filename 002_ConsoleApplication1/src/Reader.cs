@@ -50,10 +50,11 @@ namespace ConsoleApplication1
         }
         public override void init()
         {
-            if (reader == null)
+            if (reader != null)
             {
-                reader = new StreamReader(fajl);
+                reader.Close();
             }
+            reader = new StreamReader(fajl);
             msg_buf = new List<PortValue>();
         }
         /// <summary>
@@ -67,7 +68,10 @@ namespace ConsoleApplication1
 
             string data = reader.ReadLine();
             if (data == null)
+            {
+                reader.Close();
                 return Double.MaxValue;
+            }
             else
             {
                 string[] citani_podaci = data.Split(';');

@@ -68,6 +68,7 @@ namespace NorsaRix
                 PortValue pv = buff[0];
                 buff.RemoveAt(0);
                 y = pv;
+                st.Close();
             }
         }
 

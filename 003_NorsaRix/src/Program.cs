@@ -23,7 +23,8 @@ namespace NorsaRix
             if (m != null)
             {
                 string s = Console.ReadLine();
-                return new PortValue(m.input_console, (0.0, double.Parse(s)));
+                // Anything that is not a number sends nothing.
+                return double.TryParse(s, out double v) ? new PortValue(m.input_console, (0.0, v)) : default(PortValue);
             }
             else
                 return default(PortValue);
