@@ -43,9 +43,9 @@ namespace ConsoleApplication1
             }
 
 
-            AutonomniNeuron autoNeion = new AutonomniNeuron("auto",   TimeUnit.S, 0.2);
-            output1.Add(autoNeion.output_aneuron_veza);        
-             AddModel(autoNeion);
+            AutonomniNeuron autoNeuron = new AutonomniNeuron("auto",   TimeUnit.S, 0.2);
+            output1.Add(autoNeuron.output_aneuron_veza);        
+             AddModel(autoNeuron);
 
             Reader rd = new Reader("ulaz", TimeUnit.S, "Ulaz.csv");
 
@@ -81,9 +81,9 @@ namespace ConsoleApplication1
             {
                 AddCP(op, v1.input_neuron_veza);
             }
-            foreach (InputPort op in input2)
+            foreach (InputPort ip in input2)
             {
-                AddCP(v1.output_veza_neuron, op);
+                AddCP(v1.output_veza_neuron, ip);
             }
 
             // Likewise all hidden outputs share link v2 into neuron12.
