@@ -18,8 +18,6 @@ namespace ElteTra
         {
             PortValue next_event = new PortValue(null, null);
 
-            Sistem event_control = (Sistem)model;
-
             return next_event;
         }
     }
