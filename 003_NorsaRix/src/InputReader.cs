@@ -27,7 +27,7 @@ namespace NorsaRix
             outp1 = AddOP("reader_out1");
             outp2 = AddOP("reader_out2");
 
-            st = new StreamReader(@path);
+            st = new StreamReader(path);
         }
 
         public override bool delta_x(PortValue x)

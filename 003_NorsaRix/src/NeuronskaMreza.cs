@@ -25,11 +25,11 @@ namespace NorsaRix
                 Povezi(an, n, "autonomna veza -- "+n.Name, 1);
             }
 
-            InputReader inp = new InputReader("input_reader", TimeUnit.mSec, @"Test1.csv");
-            AddModel(inp);
+            InputReader ir = new InputReader("input_reader", TimeUnit.mSec, @"Test1.csv");
+            AddModel(ir);
             // Each reader column drives one neuron of the first layer.
-            AddCP(inp.outp1, slojevi[0][0].inp);
-            AddCP(inp.outp2, slojevi[0][1].inp);
+            AddCP(ir.outp1, slojevi[0][0].inp);
+            AddCP(ir.outp2, slojevi[0][1].inp);
 
             OutputWriter ow = new OutputWriter("output_writer", TimeUnit.mSec, @"TestOut.csv");
             AddModel(ow);
